@@ -103,12 +103,13 @@ public class Player
 
 	public void Frame() {
 		Time.time += Time.deltaTime;
-		foreach (MonoBehaviour script in Scripts()) if (script.active && started.Add(script)) Call(script, "Start");
-		foreach (MonoBehaviour player in Scripts().OfType<charaScript>())
+		List<MonoBehaviour> scripts = Scripts();
+		foreach (MonoBehaviour script in scripts) if (script.active && started.Add(script)) Call(script, "Start");
+		foreach (MonoBehaviour player in scripts.OfType<charaScript>())
 			if (player.active) Call(player, "OnCollisionStay", new Collision { gameObject = ground });
-		foreach (MonoBehaviour script in Scripts()) if (script.active) Call(script, "Update");
+		foreach (MonoBehaviour script in scripts) if (script.active) Call(script, "Update");
 		GUI.drawn.Clear();
-		foreach (MonoBehaviour script in Scripts()) if (script.active) Call(script, "OnGUI");
+		foreach (MonoBehaviour script in scripts) if (script.active) Call(script, "OnGUI");
 
 		Input.keyDown = Input.keyUp = null;
 		Input.mouseDown = false;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
 public class cameraScript  : MonoBehaviour{
 
 	public GameObject group_1;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
 public  enum  rig_list{
 	BODY,
 	FOOT

@@ -56,7 +56,3 @@ namespace UnityEngine
 		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 	}
 }
-
-namespace UnityScript.Lang { }
-
-namespace Boo.Lang { }

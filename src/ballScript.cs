@@ -14,9 +14,6 @@ public class ballScript : MonoBehaviour
 	
 		Vector3 pos = transform.position;
 		pos.x = 0;
-		transform.position = pos;
-		
-		pos = transform.position;
 		pos.y = 5;
 		transform.position = pos;
 	}

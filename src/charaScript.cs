@@ -139,9 +139,8 @@ public class charaScript  : MonoBehaviour{
 		
 		transform.localPosition = defPos;
 		
-		int r = Random.Range(-50, 50);
 		Vector3 t = transform.eulerAngles;
-		t.z = r;
+		t.z = Random.Range(-50, 50);
 		transform.eulerAngles = t;
 		
 		transform.Find("head").localEulerAngles = new Vector3(0, 0, 0);
@@ -160,7 +159,7 @@ public class charaScript  : MonoBehaviour{
 		transform.Find("left_arm").renderer.material.mainTexture = skin[2];
 		transform.Find("right_arm").renderer.material.mainTexture = skin[2];
 		transform.Find("left_leg").renderer.material.mainTexture = skin[3];
-		(transform.Find("right_leg").transform.Find("right_leg") as Transform).renderer.material.mainTexture=skin[3];
+		transform.Find("right_leg").Find("right_leg").renderer.material.mainTexture=skin[3];
 	}
 	
 	public virtual void OnCollisionEnter(Collision coll) {	

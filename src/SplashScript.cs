@@ -40,7 +40,7 @@ public class SplashScript : MonoBehaviour
 					}
 					else {
 						if(splashShown) {
-							splashTimer += Time.deltaTime * 1;
+							splashTimer += Time.deltaTime;
 							if(splashTimer > 1.5f) {
 								// Setting flag stops Update from running this branch again, so the
 								// level load is requested only once.

@@ -1,6 +1,6 @@
 /*
- * One test a job of the game, run through the player as it builds the scenes and runs the frames,
- * then the rules that those jobs rest on. The game's statics and the engine's are shared, so the
+ * A test for each thing the game does, run through the player as it builds the scenes and runs the
+ * frames, then the rules that those rest on. The game's statics and the engine's are shared, so the
  * tests run one after another.
  */
 using System;
